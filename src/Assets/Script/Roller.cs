@@ -128,7 +128,7 @@ public class Roller : MonoBehaviour
         float last = 0;
         float max = 1f;
         float min = 0.5882353f;
-        float mid = Random.Range(0.5882353f, 1f);
+        float mid = Random.Range(min, max);
         switch (Random.Range(0, 6))
         {
             case 0:
